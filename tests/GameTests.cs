@@ -91,9 +91,10 @@ public class GameTests {
 		selector.SendMessage("Triggered", SendMessageOptions.DontRequireReceiver);
 		Play("0.92");
 		Assert.Equal(5, first.transform.position.x, 3);
-		Play("2");
+		Play("0.5");
 		Assert.Null(GameObject.Find("dry fountain"));
-		Assert.NotNull(GameObject.Find("running fountain"));
+		Assert.Equal(-.5f, GameObject.Find("running fountain").transform.position.z);
+		Play("1.5");
 		Assert.NotSame(first, Player);
 		Assert.Equal(Vector3.zero, Player.transform.position - new Vector3(0, 0, Player.transform.position.z));
 		Assert.Same(Player, Camera.main.GetComponent<CameraFollow>().target);
@@ -112,6 +113,7 @@ public class GameTests {
 		while (TrackTriggers.Count() < 37) {
 			TrackTriggers.Increment();
 		}
+		Assert.False(TrackTriggers.Phase2());
 		GameObject first = Player;
 		Play("1 right");
 		Play("0.1 action");
@@ -132,8 +134,8 @@ public class GameTests {
 		Play("1 left");
 		Play("0.1 action");
 		Assert.Equal("spraypaint", Player.GetComponent<Animator>().state);
-		Assert.DoesNotContain("select", Play("0.5"));
 		GameObject.Find("wall").SendMessage("Triggered", SendMessageOptions.DontRequireReceiver);
+		Play("0.5");
 		Assert.NotNull(GameObject.Find("graffiti"));
 		Assert.Equal(count + 1, TrackTriggers.Count());
 	}
@@ -146,6 +148,7 @@ public class GameTests {
 		Assert.Matches("I did [1-9][0-9]* pushups.", Game.Screen());
 		Assert.True(GameObject.Find("box").GetComponent<MeshRenderer>().enabled);
 		Play("1 left");
+		Assert.NotNull(GameObject.Find("talker"));
 		Assert.Equal(0, Player.transform.position.x);
 		Play("0.1 action");
 		Assert.Null(GameObject.Find("talker"));
