@@ -28,7 +28,8 @@ namespace UnityEngine {
 		// Host part: runs one frame, then any destroys and level load it asked for.
 		public static void Frame() {
 			frame++;
-			// The flags are set as each message is sent, so it is sent once.
+			// What was made or activated since the last frame wakes and starts first, after the
+			// builder or caller has set its fields; the flags are set as each message is sent.
 			Each("Awake", b => !b.awoken && b.gameObject.activeInHierarchy && (b.awoken = true));
 			Each("Start", b => !b.started && b.isActiveAndEnabled && (b.started = true));
 			Each("FixedUpdate");
