@@ -34,6 +34,10 @@ public class Localizer : MonoBehaviour {
     	for (int i=1; i<lines.Length; i++) {
     		string line = lines[i];
     		string[] ss = line.Split(',');
+    		// A blank row, such as the one after a final newline, has no language columns.
+    		if (ss.Length < 2) {
+    			continue;
+    		}
     		// Keys are wrapped in percent signs to match the markers used in text, such as %d1%.
     		string key = "%" + ss[0] + "%";
     		string[] value = ss.Skip(1).Select(t => t.Trim()).ToArray();
@@ -73,7 +77,11 @@ public class Localizer : MonoBehaviour {
 			// Reruns only when the text changed from outside or the language switched.
 			if (tm.text != lastSet || lang != lastLang) {
 				Debug.Log(lang);
-				tm.text = DoReplace(tm.text);
+				// Text set from outside is cached so a language switch translates from its markers.
+				if (tm.text != lastSet) {
+					cachedlast = tm.text;
+				}
+				tm.text = DoReplace(cachedlast);
 		    	lastSet = tm.text;
 		    	lastLang = lang;
 		    	// The fonts array needs one entry per language column.

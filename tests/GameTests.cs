@@ -2,6 +2,7 @@
 // statics live on from test to test, so each test holds whatever ran before it.
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -212,7 +213,16 @@ public class GameTests {
 	[Fact]
 	public void LocalizerTranslatesAndSwitchesLanguage() {
 		PlayerPrefs.SetInt("lang", 1);
-		Load("policescene");
+		// The text is read anew from a file saved with a final newline.
+		string file = Path.Combine(AppContext.BaseDirectory, "Resources", "translation.csv");
+		string csv = File.ReadAllText(file);
+		typeof(Localizer).GetField("dictionary", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		File.WriteAllText(file, csv + "\n");
+		try {
+			Load("policescene");
+		} finally {
+			File.WriteAllText(file, csv);
+		}
 		Play("7.1");
 		Assert.Matches("\"Polizei: Zeile 1b?\"", Game.Screen());
 		PlayerPrefs.SetInt("lang", 0);
