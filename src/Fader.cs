@@ -12,9 +12,9 @@ public class Fader : MonoBehaviour {
 			fadeTexture.SetPixel(0, 0, Color.black);
 			fadeTexture.Apply();
 		}
-		Fader[] faderss = FindObjectsOfType<Fader>();
+		Fader[] faders = FindObjectsOfType<Fader>();
 		// A second fader from a reloaded scene removes itself so only the persistent one draws.
-		if (faderss.Length > 1) {
+		if (faders.Length > 1) {
 			DestroyImmediate(this.gameObject);
 		} else {
 			DontDestroyOnLoad(this.gameObject);
