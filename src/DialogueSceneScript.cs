@@ -19,11 +19,11 @@ public class DialogueSceneScript : MonoBehaviour {
 			// Half the time the opening line uses the alternate key.
 			dialogue[1] = "%d1b%";
 		}
-		StartCoroutine("DoStuff");
+		StartCoroutine("PlayDialogue");
 	}
 
 
-	IEnumerator DoStuff() {
+	IEnumerator PlayDialogue() {
 		yield return new WaitForSeconds(7f);
 
 		int position = 0;
