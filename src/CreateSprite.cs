@@ -82,7 +82,7 @@ public class CreateSprite : MonoBehaviour {
 			// Destroyed immediately so the new instance is the only object named Player for later
 			// lookups.
 			DestroyImmediate(player);
-			player = (GameObject)Instantiate(playerprefab, initplayerpos, Quaternion.identity);
+			player = Instantiate(playerprefab, initplayerpos, Quaternion.identity);
 			player.name = "Player";
 			player.SetActive(true);
 			CameraFollow cf = Camera.main.GetComponent<CameraFollow>();
