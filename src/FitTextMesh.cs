@@ -48,7 +48,7 @@ public class FitTextMesh : MonoBehaviour {
 		// Pushed 0.01 back so the box draws behind the text.
 		transform.position = center + Vector3.forward * .01f + Vector3.right * xborder/2 + Vector3.up * yborder/2;
 		// Dividing by the parent's x scale undoes the parent scale, assuming it is uniform.
-		transform.localScale = (size) / transform.parent.localScale.x;
+		transform.localScale = size / transform.parent.localScale.x;
 
 		// Restored in reverse order so the parent returns to its exact former placement.
 		transform.parent.rotation = r;
